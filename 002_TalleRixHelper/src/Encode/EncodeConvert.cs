@@ -91,9 +91,9 @@ namespace TalleRix.Helper.Encode
 
             foreach (char c in value)
             {
-                // Characters below 127 become prefix plus two hex digits, e.g. 'A' becomes %41;
-                // 127 and above pass through unchanged.
-                if (c < 127)
+                // Characters above 127 become prefix plus their hex code, e.g. '中' becomes %4e2d;
+                // ASCII passes through unchanged.
+                if (c > 127)
                 {
                     sb.Append(prefix);
                     sb.Append(((int)c).ToString("x2"));

@@ -1,7 +1,5 @@
 using System.Xml.Serialization;
 using Windows.Networking.Connectivity;
-using Windows.Networking.Proximity;
-using Windows.Storage.Streams;
 
 namespace TalleRix.Helper.Marketplace
 {

@@ -1,3 +1,5 @@
+using Windows.UI.Notifications;
+
 namespace TalleRix.Helper.Notifications.TileContent
 {
     /// <summary>
@@ -102,5 +104,38 @@ namespace TalleRix.Helper.Notifications.TileContent
     internal interface ISquare71x71TileInternal
     {
         string SerializeBinding(string globalLang, string globalBaseUri, TileBranding globalBranding, bool globalAddImageQuery);
+    }
+
+    /// <summary>
+    /// Adds creation of a TileNotification to the common payload contract.
+    /// </summary>
+    public interface ITileNotificationContent : INotificationContent
+    {
+        TileNotification CreateNotification();
+    }
+    public interface ISquare71x71TileNotificationContent : ITileNotificationContent, INotificationContent
+    {
+    }
+    /// <summary>
+    /// A wide 310x150 payload can carry a 150x150 payload, and RequireSquare150x150Content marks
+    /// whether one must be present.
+    /// </summary>
+    public interface IWide310x150TileNotificationContent : ITileNotificationContent, INotificationContent
+    {
+        ISquare150x150TileNotificationContent Square150x150Content { get; set; }
+        bool RequireSquare150x150Content { get; set; }
+    }
+    public interface ITileSquare71x71Image : ISquare71x71TileNotificationContent, ITileNotificationContent, INotificationContent
+    {
+        INotificationContentImage Image { get; }
+    }
+    public interface ITileWide310x150PeekImage03 : IWide310x150TileNotificationContent, ITileNotificationContent, INotificationContent
+    {
+        INotificationContentImage Image { get; }
+        INotificationContentText TextHeadingWrap { get; }
+    }
+    public interface ITileWide310x150Image : IWide310x150TileNotificationContent, ITileNotificationContent, INotificationContent
+    {
+        INotificationContentImage Image { get; }
     }
 }
