@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using TalleRix.Helper.Encode;
 using Xunit;
 
@@ -7,11 +8,11 @@ namespace TalleRix.Tests
     public class EncodeConvertTests
     {
         [Fact]
-        public void Utf8ToGb2312PercentEncodesEachByte()
+        public async Task Utf8ToGb2312PercentEncodesEachByte()
         {
-            Assert.Equal("%D6%D0%CE%C4", EncodeConvert.Utf8ToGb2312("中文").Result);
-            Assert.Equal("D6D0CEC4", EncodeConvert.Utf8ToGb2312("中文", false).Result);
-            Assert.Equal("%61%D6%D0%62", EncodeConvert.Utf8ToGb2312("a中b").Result);
+            Assert.Equal("%D6%D0%CE%C4", await EncodeConvert.Utf8ToGb2312("中文"));
+            Assert.Equal("D6D0CEC4", await EncodeConvert.Utf8ToGb2312("中文", false));
+            Assert.Equal("%61%D6%D0%62", await EncodeConvert.Utf8ToGb2312("a中b"));
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
+using System.Threading.Tasks;
 using TalleRix.Helper.DataBase;
 using TalleRix.Helper.Function;
 using TalleRix.Helper.Marketplace;
@@ -90,25 +90,25 @@ namespace TalleRix.Tests
         }
 
         [Fact]
-        public void TextFilesRoundTripInTheLocalFolder()
+        public async Task TextFilesRoundTripInTheLocalFolder()
         {
             Functions.WriteTextAsync("test\\", "text.txt", "新闻 news");
-            Assert.Equal("新闻 news", Functions.ReadTextAsync("test\\", "text.txt").Result);
+            Assert.Equal("新闻 news", await Functions.ReadTextAsync("test\\", "text.txt"));
 
             Functions.WriteTextAsync("test\\", "text.txt", string.Empty);
-            Assert.Equal(string.Empty, Functions.ReadTextAsync("test\\", "text.txt").Result);
+            Assert.Equal(string.Empty, await Functions.ReadTextAsync("test\\", "text.txt"));
 
-            Assert.Null(Functions.ReadTextAsync("test\\", "missing.txt").Result);
+            Assert.Null(await Functions.ReadTextAsync("test\\", "missing.txt"));
         }
 
         [Fact]
-        public void LogHelperKeepsLinesInOrder()
+        public async Task LogHelperKeepsLinesInOrder()
         {
             LogHelper.Instance.LogStart();
             LogHelper.Instance.Log("Tag", "message");
             LogHelper.Instance.LogEnd();
 
-            var lines = LogHelper.Instance.ReadLog().Result.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            var lines = (await LogHelper.Instance.ReadLog()).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
             Assert.StartsWith("LogStart：", lines[lines.Length - 3]);
             Assert.StartsWith("Tag：", lines[lines.Length - 2]);
             Assert.EndsWith(" - message", lines[lines.Length - 2]);
