@@ -37,7 +37,7 @@ namespace HelperExample
             Console.WriteLine("StringToColor(Orange): #{0:X2}{1:X2}{2:X2}{3:X2}", color.A, color.R, color.G, color.B);
             Console.WriteLine("IsInternetConnected: " + Functions.IsInternetConnected());
             Console.WriteLine("IsWifiConnected: " + Functions.IsWifiConnected());
-            Functions.WriteTextAsync("example\\", "text.txt", text);
+            Console.WriteLine("WriteTextAsync: " + Functions.WriteTextAsync("example\\", "text.txt", text).Result);
             Console.WriteLine("ReadTextAsync: " + Functions.ReadTextAsync("example\\", "text.txt").Result);
 
             LogHelper.Instance.LogStart();

@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using TalleRix.Helper.Encode;
 using Xunit;
@@ -27,7 +26,7 @@ namespace TalleRix.Tests
         {
             Assert.Equal("中A", EncodeConvert.DecodeEncodedNonAsciiCharacters("%u4e2d%41"));
             Assert.Equal("plain", EncodeConvert.DecodeEncodedNonAsciiCharacters("plain"));
-            Assert.Throws<FormatException>(() => EncodeConvert.DecodeEncodedNonAsciiCharacters("%uzzzz"));
+            Assert.Equal("50%off, 100%useful", EncodeConvert.DecodeEncodedNonAsciiCharacters("50%off, 100%useful"));
         }
 
         [Fact]

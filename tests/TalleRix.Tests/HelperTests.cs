@@ -92,10 +92,16 @@ namespace TalleRix.Tests
         [Fact]
         public async Task TextFilesRoundTripInTheLocalFolder()
         {
-            Functions.WriteTextAsync("test\\", "text.txt", "新闻 news");
+            Assert.True(await Functions.WriteTextAsync("test\\", "text.txt", "新闻 news"));
             Assert.Equal("新闻 news", await Functions.ReadTextAsync("test\\", "text.txt"));
 
-            Functions.WriteTextAsync("test\\", "text.txt", string.Empty);
+            // A file that another holds open can't be written, and the caller learns of it.
+            using (File.Open(Path.Combine(Windows.Storage.ApplicationData.Current.LocalFolder.Path, "test", "text.txt"), FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Assert.False(await Functions.WriteTextAsync("test\\", "text.txt", "news"));
+            }
+
+            Assert.True(await Functions.WriteTextAsync("test\\", "text.txt", string.Empty));
             Assert.Equal(string.Empty, await Functions.ReadTextAsync("test\\", "text.txt"));
 
             Assert.Null(await Functions.ReadTextAsync("test\\", "missing.txt"));

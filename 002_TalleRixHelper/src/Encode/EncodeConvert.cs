@@ -26,9 +26,8 @@ namespace TalleRix.Helper.Encode
                 // Zero bytes are dropped, so a NUL character produces no output.
                 if (p[i] != 0)
                 {
-                    // {0:X} adds no padding, so a byte below 0x10 gives one digit, e.g. 0x0A
-                    // becomes A.
-                    szGB2312 += String.Format("{0:X}", p[i]);
+                    // {0:X2} pads to two digits, so a byte below 0x10 such as 0x0A becomes 0A.
+                    szGB2312 += String.Format("{0:X2}", p[i]);
                     // With the separator, output looks like %D6%D0: % before each byte, none after
                     // the last.
                     if (argUseSeparator && i != (p.Length - 1))
@@ -63,14 +62,12 @@ namespace TalleRix.Helper.Encode
         }
         public static string DecodeEncodedNonAsciiCharacters(string value)
         {
-            // %uXXXX is replaced first; the two-digit pass would otherwise match %u followed by
-            // two characters.
+            // %uXXXX is replaced first, then %XX; only hex digits match, so other text after a
+            // '%' is left as it is.
             value = System.Text.RegularExpressions.Regex.Replace(value,
-                @"%u(?<Value>[a-zA-Z0-9]{4})",
+                @"%u(?<Value>[a-fA-F0-9]{4})",
                 new System.Text.RegularExpressions.MatchEvaluator((m) =>
                {
-                   // A four-character group that is not hex makes Int32.Parse throw, and the
-                   // exception leaves this method.
                    return ((char)Int32.Parse(m.Groups["Value"].Value,
                    System.Globalization.NumberStyles.HexNumber)).ToString();
                }));
@@ -78,7 +75,7 @@ namespace TalleRix.Helper.Encode
             // Each %XX becomes one char code, e.g. %41 becomes 'A'; bytes are not combined, so
             // %E4%B8%AD yields three chars.
             value = System.Text.RegularExpressions.Regex.Replace(value,
-                @"%(?<Value>[a-zA-Z0-9]{2})", new System.Text.RegularExpressions.MatchEvaluator((m) =>
+                @"%(?<Value>[a-fA-F0-9]{2})", new System.Text.RegularExpressions.MatchEvaluator((m) =>
                {
                    return ((char)Int32.Parse(m.Groups["Value"].Value, System.Globalization.NumberStyles.HexNumber)).ToString();
                }));

@@ -118,7 +118,8 @@ namespace TalleRix.Helper.Function
         /// <summary>
         /// 保存文本
         /// </summary>
-        public static async void WriteTextAsync(string relativePath, string fileName, string content)
+        /// <returns>false when the text could not be written</returns>
+        public static async Task<bool> WriteTextAsync(string relativePath, string fileName, string content)
         {
             try
             {
@@ -130,9 +131,11 @@ namespace TalleRix.Helper.Function
                     StorageFile file = await folderData.CreateFileAsync(fileName, CreationCollisionOption.ReplaceExisting);
                     if (!string.IsNullOrEmpty(content) && file != null)
                         await FileIO.WriteTextAsync(file, content);
+                    return true;
                 }
+                return false;
             }
-            catch { }
+            catch { return false; }
         }
     }
 }

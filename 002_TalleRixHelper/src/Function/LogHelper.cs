@@ -36,9 +36,9 @@ namespace TalleRix.Helper.Function
             var sr = await Functions.ReadTextAsync("log\\", "log.txt");
             return sr;
         }
-        public void SaveLog()
+        public Task<bool> SaveLog()
         {
-            Functions.WriteTextAsync("log\\", "log.txt", builder.ToString());
+            return Functions.WriteTextAsync("log\\", "log.txt", builder.ToString());
         }
 
     }
