@@ -32,7 +32,7 @@ namespace TalleRix.WindowsPhone.BackgroundTask
             }
         }
 
-        public string ImageSquare310x150
+        public string ImageWide310x150
         {
             get
             {

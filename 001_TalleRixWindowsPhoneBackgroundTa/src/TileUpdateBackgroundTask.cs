@@ -123,11 +123,11 @@ namespace TalleRix.WindowsPhone.BackgroundTask
                 if (tileInfoList.Count > 0)
                 {
                     //最后更新磁贴数据时间
-                    var lastUpateTileTicks = SettingsDB.GetValue("LastUpdateLiveTileTime", (long)0);
+                    var lastUpdateTileTicks = SettingsDB.GetValue("LastUpdateLiveTileTime", (long)0);
                     //有更新时间，判断时间差
-                    if (lastUpateTileTicks > 0)
+                    if (lastUpdateTileTicks > 0)
                     {
-                        var lastDate = new DateTime(lastUpateTileTicks);
+                        var lastDate = new DateTime(lastUpdateTileTicks);
                         var timeSpan = DateTime.Now - lastDate;
                         // Ten minutes is the reuse window; a clock moved backwards gives a
                         // negative span, which also counts as fresh.
@@ -179,7 +179,7 @@ namespace TalleRix.WindowsPhone.BackgroundTask
                     //磁贴信息中，包含图片
                     if (liveTilePic)
                     {
-                        tileWide310x150PeekImage03.Image.Src = tileInfoList[0].ImageSquare310x150;
+                        tileWide310x150PeekImage03.Image.Src = tileInfoList[0].ImageWide310x150;
                     }
                     else
                     {
@@ -220,9 +220,9 @@ namespace TalleRix.WindowsPhone.BackgroundTask
             try
             {
                 //获取数据
-                string xmlInfo = string.Format("http://api.news-portal.example/xml/win8/win8tile.xml?r={0}",
+                string xmlUrl = string.Format("http://api.news-portal.example/xml/win8/win8tile.xml?r={0}",
                     DateTime.Now.Ticks);
-                string xmlString = await GetWebString(xmlInfo);
+                string xmlString = await GetWebString(xmlUrl);
 
                 var xmlDocument = new XmlDocument();
                 // A null string from a failed download throws here, and the catch below turns that
