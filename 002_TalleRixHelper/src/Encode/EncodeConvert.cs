@@ -15,10 +15,8 @@ namespace TalleRix.Helper.Encode
         /// <returns></returns>
         public async static Task<String> Utf8ToGb2312(String argStrUtf8, bool argUseSeparator = true)
         {
-            System.Text.Encoding gb2312;
             // The encoding is loaded asynchronously by name, which is why this method is async.
-            DBCSEncoding e = await DBCSEncoding.GetDBCSEncoding("gb2312");
-            gb2312 = e;
+            System.Text.Encoding gb2312 = await DBCSEncoding.GetDBCSEncoding("gb2312");
             byte[] p = gb2312.GetBytes(argStrUtf8);
             string szGB2312 = argUseSeparator ? "%" : "";
             for (int i = 0; i < p.Length; i++)
@@ -31,15 +29,12 @@ namespace TalleRix.Helper.Encode
                     // With the separator, output looks like %D6%D0: % before each byte, none after
                     // the last.
                     if (argUseSeparator && i != (p.Length - 1))
-                        szGB2312 += String.Format("{0}", "%");
+                        szGB2312 += "%";
                 }
             }
 
             return szGB2312.ToUpper();
         }
-
-        private static System.Text.RegularExpressions.MatchEvaluator msMatchEvaluator;
-        private static System.Text.RegularExpressions.MatchEvaluator msMatchEvaluator1;
 
         public static string EncodeNonAsciiCharacters(string value)
         {
@@ -111,7 +106,7 @@ namespace TalleRix.Helper.Encode
                 sb.Append(prefix);
                 // Every char gets the prefix; above 127 uses x2, others x4, e.g. 'A' becomes %0041
                 // and 'é' becomes %e9.
-                if ((int)c > 127)
+                if (c > 127)
                 {
                     sb.Append(((int)c).ToString("x2"));
                 }

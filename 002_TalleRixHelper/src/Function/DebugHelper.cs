@@ -18,14 +18,11 @@ namespace TalleRix.Helper.Function
 
         public void Log(string sTag)
         {
-            var time = DateTime.Now.Ticks;
-
-            LastTime = time;
+            LastTime = DateTime.Now.Ticks;
         }
 
         public void LogEnd()
         {
-            var time = DateTime.Now.Ticks;
             // LogEnd sets both fields back to zero, their value before LogStart.
             LastTime = 0;
             StartTime = 0;

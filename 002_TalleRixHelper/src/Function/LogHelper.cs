@@ -33,8 +33,7 @@ namespace TalleRix.Helper.Function
         public async Task<string> ReadLog()
         {
             // Reads the same folder and file name that SaveLog writes.
-            var sr = await Functions.ReadTextAsync("log\\", "log.txt");
-            return sr;
+            return await Functions.ReadTextAsync("log\\", "log.txt");
         }
         public Task<bool> SaveLog()
         {
